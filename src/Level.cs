@@ -153,13 +153,13 @@ namespace TheAdventuresOfSugarPup
             switch (direction)
             {
                 case "N":
-                    return FirstBlock(new Point(bounds.Left, top), new Point(bounds.Right - 1, top));
+                    return FirstBlock(TileAt(new Point(bounds.Left, top)), TileAt(new Point(bounds.Right - 1, top)));
                 case "S":
-                    return FirstBlock(new Point(bounds.Left, bounds.Bottom), new Point(bounds.Right - 1, bounds.Bottom));
+                    return FirstBlock(TileAt(new Point(bounds.Left, bounds.Bottom)), TileAt(new Point(bounds.Right - 1, bounds.Bottom)));
                 case "W":
-                    return FirstBlock(new Point(left, bounds.Top), new Point(left, bounds.Bottom - 1));
+                    return FirstBlock(TileAt(new Point(left, bounds.Top)), TileAt(new Point(left, bounds.Bottom - 1)));
                 case "E":
-                    return FirstBlock(new Point(bounds.Right, bounds.Top), new Point(bounds.Right, bounds.Bottom - 1));
+                    return FirstBlock(TileAt(new Point(bounds.Right, bounds.Top)), TileAt(new Point(bounds.Right, bounds.Bottom - 1)));
                 case "NE":
                     return TileAt(new Point(bounds.Right, top));
                 case "SE":
@@ -173,9 +173,9 @@ namespace TheAdventuresOfSugarPup
 
         private Point FirstBlock(Point first, Point second)
         {
-            if (GetCollision(TileAt(first)) != TileCollision.Passable)
-                return TileAt(first);
-            return TileAt(second);
+            if (GetCollision(first) != TileCollision.Passable)
+                return first;
+            return second;
         }
 
         private static Point TileAt(Point pixel)
