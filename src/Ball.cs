@@ -96,16 +96,9 @@ namespace TheAdventuresOfSugarPup
         {
             // The tint moves from red toward blue as points grow, and reaches its end colour at 40
             // points. Green stays fixed at 78.
-            Color pointsColour;
-
-            int r = 0;
             int g = 78;
-            int b = 0;
 
-            int tempInt = 0;
-            int pointsInt = 0;
-
-            pointsInt = intPointCount;
+            int pointsInt = intPointCount;
 
             // Clamping to 40 keeps r at 9 or more and b at 255 or less, so neither channel leaves
             // the 0 to 255 range.
@@ -114,21 +107,13 @@ namespace TheAdventuresOfSugarPup
 
             // The multiply comes before the integer divide so small counts are not lost. For
             // example, 20 points gives 243 * 20 / 40 = 121, so r = 131.
-            tempInt = 243;
-            tempInt = tempInt * pointsInt;
-            tempInt = tempInt / 40;
-            r = 252 - tempInt;
+            int r = 252 - 243 * pointsInt / 40;
 
             // With 20 points this gives 62 * 20 / 40 = 31, so b = 224. At 0 points the colour is
             // (252, 78, 193), and at 40 or more it is (9, 78, 255).
-            tempInt = 62;
-            tempInt = tempInt * pointsInt;
-            tempInt = tempInt / 40;
-            b = 193 + tempInt;
+            int b = 193 + 62 * pointsInt / 40;
 
-            pointsColour = new Color(r, g, b);
-
-            spriteBatch.Draw(gameBall, position, pointsColour);
+            spriteBatch.Draw(gameBall, position, new Color(r, g, b));
         }
 
         /*
